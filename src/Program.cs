@@ -1,0 +1,117 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.Threading;
+using DVRClientKitModule;
+
+namespace ZalriNia.CameraStatusReport
+{
+static class Program
+	{
+	/// <summary>
+	/// The main entry point for the application.
+	/// </summary>
+	[STAThread]
+	static void Main(string[] args)
+		{
+	    AH.Log.Initialize(null);
+
+	    try
+	    {
+	        var locale = CLocalizationManager.GetLocale();
+	        // -1 and 1033 keep the default cultures. Otherwise UI and formatting culture both
+	        // follow the locale, which changes resource lookups. Any failure is ignored and
+	        // startup continues.
+	        if (locale != -1 && locale != 1033)
+	        {
+	            Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(locale);
+	            Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture;
+	            AH.Log.Trace("UICulture: {0}.", Thread.CurrentThread.CurrentUICulture.Name);
+	        }
+	    }
+	    catch
+	    {
+	    }
+		Application.ThreadException += new ThreadExceptionEventHandler(UiExceptionHanlder);
+		AppDomain.CurrentDomain.UnhandledException += NonUiExceptionHanlder;
+		Application.EnableVisualStyles();
+		Application.SetCompatibleTextRenderingDefault(false);
+		Application.Run(new Main(args.Length>0 ? args[0] : ""));
+		}
+
+	private static void UiExceptionHanlder(object sender, ThreadExceptionEventArgs e)
+		{
+        AH.Log.Error(null, "UI exception" + e.Exception);
+        }
+
+	private static void NonUiExceptionHanlder(object sender, UnhandledExceptionEventArgs e)
+		{
+        AH.Log.Error(null, "Unhandled exception: " + e.ExceptionObject);
+        }
+	}
+
+	    public class CamItem
+	{
+		public int camID;
+		public string errStr;
+		public bool bDone;
+		public ICkMediaDevice mediaDev;
+		public string fileNameStr;
+
+		public CamItem(ICkMediaDevice mDev)
+			{
+			mediaDev=mDev;
+			// -1 marks an unassigned camera. The report treats an empty errStr as a usable
+			// snapshot.
+			camID=-1;
+			errStr="";
+			bDone=false;
+			}
+	}
+
+	public class ServerResults
+		{
+		public string name;
+	    public bool connectionResults;
+	    public string errorMessage, errorTimeMessage, currentTime;
+		public List<CameraResults> aCamerasResults=new List<CameraResults>();
+
+		/// <summary>
+		/// The report shows te when it is non-empty, else ct, and iterates cams directly.
+		/// </summary>
+		public ServerResults(string n, bool cr, string em, string ct, string te, List<CameraResults> cams)
+			{
+			name=n;
+			connectionResults=cr;
+			errorMessage=em;
+			errorTimeMessage=te;
+			currentTime=ct;
+			aCamerasResults = cams;
+			}
+		}
+
+    public class ServerConfig
+        {
+        public string Name;
+        public string Host;
+        public string Port;
+        public string UserName;
+        public string Password;
+        public bool Check;
+
+        public ServerConfig(string name, string host, string port, string userName, string password, bool check)
+            {
+            Name = name;
+            Host = host;
+            Port = port;
+            UserName = userName;
+            Password = password;
+            Check = check;
+            }
+
+        public override string ToString()
+            {
+            return string.Format("ServerConfig: Name={0}, Host={1}, Port={2}, UserName={3}, Password={4}, Check={5}", Name, Host, Port, UserName, Password, Check);
+            }
+        }
+}
