@@ -116,7 +116,7 @@ public static class HTMLReport
 							HttpUtility.HtmlEncode(camerasResults.name)+"</td>\n<td>\n"+
 							(camerasResults.enabled ? Resources.Report_Enabled : Resources.Report_Disabled)+"</td>\n<td>\n"+
 							(camerasResults.enabled ? (camerasResults.recEnabled ? Resources.Report_Enabled : Resources.Report_Disabled) : HtmlSpace)+"</td>\n<td>\n"+
-							(camerasResults.enabled && camerasResults.liveVideoActive && camerasResults.recEnabled && SaveVideoSnapshots ? (camerasResults.liveVideoActive ? Resources.Report_Active : Resources.Report_NotActive) : HtmlSpace)+"</td>\n<td>\n"+
+							(camerasResults.enabled && camerasResults.recEnabled && SaveVideoSnapshots ? (camerasResults.liveVideoActive ? Resources.Report_Active : Resources.Report_NotActive) : HtmlSpace)+"</td>\n<td>\n"+
 							(camerasResults.enabled && camerasResults.recEnabled ? idleTimeMessage : HtmlSpace)+"</td>\n</tr>\n";
 						strHeader="";
 						// The image link is relative. The report is saved as directoryName.html

@@ -90,6 +90,30 @@ static class Program
 			}
 		}
 
+	public class CameraResults
+		{
+		public string name;
+		public bool enabled, recEnabled, liveVideoActive;
+		public TimeSpan archiveAge;
+		public ICkMediaDevice mediaDev;
+		public string errorArchiveAge, errorOnSample;
+		public CamItem camera;
+
+		/// <summary>
+		/// eaa is the archive error that the report shows instead of the age when it is non-empty.
+		/// </summary>
+		public CameraResults(string n, bool en, bool re, bool lva, TimeSpan aa, ICkMediaDevice md, string eaa)
+			{
+			name=n;
+			enabled=en;
+			recEnabled=re;
+			liveVideoActive=lva;
+			archiveAge=aa;
+			mediaDev=md;
+			errorArchiveAge=eaa;
+			}
+		}
+
     public class ServerConfig
         {
         public string Name;

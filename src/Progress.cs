@@ -56,6 +56,7 @@ namespace ZalriNia.CameraStatusReport {
 			(dateTime.Hour) + "-" + ((dateTime.Minute < 10) ? "0" + dateTime.Minute : dateTime.Minute.ToString()) + "-" 
 			+ ((dateTime.Second < 10) ? "0" + dateTime.Second : dateTime.Second.ToString());
 			this.sReportDateLabel = dateTime.ToLongDateString();
+			this.sReportTimeLabel = dateTime.ToLongTimeString();
 			// Scanning starts in the constructor, before the form is shown.
 			Start();
 
@@ -293,7 +294,7 @@ namespace ZalriNia.CameraStatusReport {
 					bError = true;
 
 					string errorHtmlOut = errStr;
-					AddReportEntry(false, errorHtmlOut, new DateTime(),"", new System.Collections.Generic.List<CameraResults>());
+					AddReportEntry(false, errorHtmlOut, new DateTime(),"Error (Cannot obtain server time)", new System.Collections.Generic.List<CameraResults>());
 
 					itm = GetNextServer();
 					if(itm != null) {
@@ -540,22 +541,20 @@ namespace ZalriNia.CameraStatusReport {
 							}
 						}
 
-						if(!isCamsLeft()) {
-							timeoutTimer.Stop();
-						}
-
 						errStr = oCDVRClientKit.GetExceptionDescription(e.nCode);
 						cam.errStr = errStr + "\n";
 						camRes.mediaDev = cam.mediaDev;
 						camRes.camera = cam;
 						cam.bDone = true;
+
+						// After the last pending camera, the server is disconnected at once
+						// instead of waiting for the timeout.
+						if(!isCamsLeft()) {
+							timeoutTimer.Stop();
+							currServer.Disconnect();
+						}
 						break;
 					}
-				}
-
-				// Disconnects the current server even if other cameras are still waiting.
-				if(currServer != null) {
-					currServer.Disconnect();
 				}
 			} catch(Exception ex) {
 				AH.Log.Error(this, ex);
