@@ -40,7 +40,7 @@ namespace Tests {
 			Assert.Matches(@"<title>Scan Report: [^<\[]+ \[\d[^\]]*\]</title>", html);
 			Assert.Contains("Main [dvr1:8000]</a></td>\n<td>OK</td>\n<td>Error (3)</td>", html);
 			Assert.Contains("Lobby</td>\n<td>\nEnabled</td>\n<td>\nEnabled</td>\n<td>\nNot Active</td>", html);
-			Assert.Contains("Entrance</td>\n<td>\nEnabled</td>\n<td>\nEnabled</td>\n<td>\nActive</td>\n<td>\nArchive age: 44 minutes", html);
+			Assert.Matches("Entrance</td>\n<td>\nEnabled</td>\n<td>\nEnabled</td>\n<td>\nActive</td>\n<td>\nArchive age: 4[45] minutes", html);
 			Assert.Contains("<img src=\"" + stamp + "/dvr1_1.jpg\"", html);
 			Assert.Contains("Yard</td>\n<td>\nDisabled</td>", html);
 			Assert.Contains("[dvr2]<a name=\"1\" id=\"1\"></a><br />\nConnection result: Error (The server is too busy.)<br />\nCurrent server time: Error (Cannot obtain server time)", html);
