@@ -114,8 +114,8 @@ namespace ZalriNia.CameraStatusReport {
 					} else if(result == DialogResult.No) {
 						HTMLReport.ServersResultsArray.Clear();
 					}
+					// listServers_ItemChecked unchecks the ServerConfig too.
 					foreach(Int32 index in progress.arrUncheckServers) {
-						Servers.ServerConfigs[index].Check = false;
 						listServers.Items[index].Checked = false;
 					}
 				}

@@ -258,7 +258,7 @@ namespace AxDVRClientKitModule {
 	/// only come while the camera's live view is on.
 	/// </summary>
 	public class AxCDVRClientKit : Control, ISupportInitialize {
-		private Queue<KeyValuePair<StubServer, Action>> pending = new Queue<KeyValuePair<StubServer, Action>>();
+		private Queue<Action> pending = new Queue<Action>();
 		private Timer timer = new Timer();
 
 		public AxHost.State OcxState { get; set; }
@@ -364,19 +364,21 @@ namespace AxDVRClientKitModule {
 		}
 
 		private void Post(StubServer server, Action raise) {
-			pending.Enqueue(new KeyValuePair<StubServer, Action>(server, raise));
+			pending.Enqueue(delegate {
+				if(!server.removed) {
+					raise();
+				}
+			});
 			timer.Start();
 		}
 
 		private void RaiseNext(Object sender, EventArgs e) {
 			timer.Stop();
-			KeyValuePair<StubServer, Action> next = pending.Dequeue();
+			Action next = pending.Dequeue();
 			if(pending.Count > 0) {
 				timer.Start();
 			}
-			if(!next.Key.removed) {
-				next.Value();
-			}
+			next();
 		}
 
 		protected override void Dispose(bool disposing) {
