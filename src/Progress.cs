@@ -14,9 +14,10 @@ namespace ZalriNia.CameraStatusReport {
 		private static Int64 RES_SUCCESS = 0L;
 		private static Int64 AUTHENTIFICATION_ERROR = -2128216062L;
 		/// <summary>
-		/// Kept as Int64 because this value is larger than Int32.MaxValue.
+		/// The kit gives status codes as signed 32-bit values, so this one is negative like
+		/// AUTHENTIFICATION_ERROR.
 		/// </summary>
-		private static Int64 TOO_BUSY = 2164654106L;
+		private static Int64 TOO_BUSY = -2130313190L;
 
 		private static DVRClientKitModule.ICkServer currServer = null;
 		/// <summary>
@@ -197,6 +198,8 @@ namespace ZalriNia.CameraStatusReport {
 					iCurrServerID = i;
 					break;
 				}
+				// Cleared so that an unchecked last entry is not returned.
+				itm = null;
 			}
 
 			AH.Log.Debug(this, "Result: " + itm);
@@ -581,6 +584,9 @@ namespace ZalriNia.CameraStatusReport {
 				}
 
 				currServerDone = true;
+				// A server can drop while snapshots are awaited, and its timeout must not reach the
+				// next server.
+				timeoutTimer.Stop();
 
 				UpdateProgressBar(null);
 
@@ -649,9 +655,10 @@ namespace ZalriNia.CameraStatusReport {
 				if(!System.IO.Directory.Exists(reportFolder + "/" + this.sReportStamp)) {
 					System.IO.Directory.CreateDirectory(reportFolder + "/" + this.sReportStamp);
 				}
-			} catch(System.IO.IOException) {
+			} catch(Exception) {
 				System.Windows.Forms.MessageBox.Show("Cannot create \"" + reportFolder + "/" + this.sReportStamp + "\" folder!",
 					"Report Save Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return;
 			}
 
 			using(System.IO.FileStream fs = System.IO.File.Create(reportFolder + "/" + this.sReportStamp +

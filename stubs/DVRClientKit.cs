@@ -58,7 +58,7 @@ namespace DVRClientKitModule {
 	internal static class ServersFile {
 		internal const long CANNOT_CONNECT = -2128216060L;
 		internal const long AUTHENTIFICATION_ERROR = -2128216062L;
-		internal const long TOO_BUSY = 2164654106L;
+		internal const long TOO_BUSY = -2130313190L;
 		internal const int NO_VIDEO = -2128216040;
 
 		internal static List<string[]> Read() {
@@ -314,7 +314,7 @@ namespace AxDVRClientKitModule {
 					return "Cannot connect to the server.";
 				case (int)ServersFile.AUTHENTIFICATION_ERROR:
 					return "The user name or password is wrong.";
-				case unchecked((int)ServersFile.TOO_BUSY):
+				case (int)ServersFile.TOO_BUSY:
 					return "The server is too busy.";
 				case ServersFile.NO_VIDEO:
 					return "The camera sends no video.";

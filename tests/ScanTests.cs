@@ -55,6 +55,15 @@ namespace Tests {
 		}
 
 		[Fact]
+		public void NoCheckedServerIsConnected() {
+			Configure("dvr1", "secret");
+			Servers.ServerConfigs[0].Check = false;
+			Ui.Run("server | dvr1 | admin | secret\n",
+				Ui.On<Main>(main => new Progress("").Dispose()),
+				Ui.Close());
+		}
+
+		[Fact]
 		public void RefusedLoginIsRetriedOrIgnored() {
 			Configure("dvr1", "wrong", "dvr2", "wrong", "dvr3", "secret");
 			string folder = Ui.Run(
