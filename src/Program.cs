@@ -32,19 +32,19 @@ static class Program
 	    catch
 	    {
 	    }
-		Application.ThreadException += new ThreadExceptionEventHandler(UiExceptionHanlder);
-		AppDomain.CurrentDomain.UnhandledException += NonUiExceptionHanlder;
+		Application.ThreadException += new ThreadExceptionEventHandler(UiExceptionHandler);
+		AppDomain.CurrentDomain.UnhandledException += NonUiExceptionHandler;
 		Application.EnableVisualStyles();
 		Application.SetCompatibleTextRenderingDefault(false);
 		Application.Run(new Main(args.Length>0 ? args[0] : ""));
 		}
 
-	private static void UiExceptionHanlder(object sender, ThreadExceptionEventArgs e)
+	private static void UiExceptionHandler(object sender, ThreadExceptionEventArgs e)
 		{
         AH.Log.Error(null, "UI exception" + e.Exception);
         }
 
-	private static void NonUiExceptionHanlder(object sender, UnhandledExceptionEventArgs e)
+	private static void NonUiExceptionHandler(object sender, UnhandledExceptionEventArgs e)
 		{
         AH.Log.Error(null, "Unhandled exception: " + e.ExceptionObject);
         }
