@@ -191,7 +191,7 @@ namespace ZalriNia.CameraStatusReport {
 		private ServerConfig GetFirstServer() {
 			ServerConfig itm = null;
 			for(Int32 i = 0; i < Servers.ServerConfigs.Count; i++) {
-				itm = Servers.ServerConfigs[i] as ServerConfig;
+				itm = Servers.ServerConfigs[i];
 				if(itm.Check == true) {
 					// GetNextServer resumes after this index, and AddReportEntry reads the server
 					// at it.
@@ -215,7 +215,7 @@ namespace ZalriNia.CameraStatusReport {
 			// With -1 no scan is under way, so null is returned.
 			if(iCurrServerID != -1) {
 				for(Int32 i = iCurrServerID + 1; i < Servers.ServerConfigs.Count; i++) {
-					itm = Servers.ServerConfigs[i] as ServerConfig;
+					itm = Servers.ServerConfigs[i];
 					if(itm.Check == true) {
 						iCurrServerID = i;
 						break;
@@ -271,7 +271,7 @@ namespace ZalriNia.CameraStatusReport {
 		private void ErrorMessage(Int32 index, string errStr) {
 			AH.Log.Debug(this, "Begin");
 
-			ServerConfig itm = Servers.ServerConfigs[index] as ServerConfig;
+			ServerConfig itm = Servers.ServerConfigs[index];
 
 			if(itm != null) {
 				ConnectionError connError = new ConnectionError();
@@ -438,7 +438,7 @@ namespace ZalriNia.CameraStatusReport {
 		private void AddReportEntry(Boolean conRes, string errorMessage, DateTime date, string timeError, System.Collections.Generic.List<CameraResults> camerasResults) {
 			AH.Log.Debug(this, "Begin");
 
-			ServerConfig itm = Servers.ServerConfigs[iCurrServerID] as ServerConfig;
+			ServerConfig itm = Servers.ServerConfigs[iCurrServerID];
 			string serName = "";
 			if(itm.Name != "") {
 				serName = itm.Name + " [";
