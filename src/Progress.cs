@@ -178,9 +178,7 @@ namespace ZalriNia.CameraStatusReport {
 
 			// Integer division: 4 checked servers add 6 per call, and more than 25 add 0. Finish
 			// sets the bar to 100 anyway. A count of zero would throw DivideByZeroException.
-			Int32 temp = (25 / Servers.ServersCheckCount());
-
-			progressBar1.Increment(temp);
+			progressBar1.Increment(25 / Servers.ServersCheckCount());
 
 			AH.Log.Debug(this, "End");
 		}
@@ -296,8 +294,7 @@ namespace ZalriNia.CameraStatusReport {
 				} else if(drError == DialogResult.Ignore) {
 					bError = true;
 
-					string errorHtmlOut = errStr;
-					AddReportEntry(false, errorHtmlOut, new DateTime(),"Error (Cannot obtain server time)", new System.Collections.Generic.List<CameraResults>());
+					AddReportEntry(false, errStr, new DateTime(),"Error (Cannot obtain server time)", new System.Collections.Generic.List<CameraResults>());
 
 					itm = GetNextServer();
 					if(itm != null) {
@@ -326,8 +323,7 @@ namespace ZalriNia.CameraStatusReport {
 					System.Collections.Generic.List<CameraResults> camResList = new System.Collections.Generic.List<CameraResults>();
 					CameraResults camRes = null;
 
-					DateTime currTime = new DateTime();
-					currTime = server.GetServerUTCTime();
+					DateTime currTime = server.GetServerUTCTime();
 					string timeError = "";
 					// Year 1 is the default DateTime, which is taken to mean no server time was
 					// returned.
@@ -360,8 +356,8 @@ namespace ZalriNia.CameraStatusReport {
 										DVRClientKitModule.ICkStoredStream lastStream = mediaDev.GetLastStoredStream();
 
 										if(lastStream != null) {
-											DateTime startTime = new DateTime();
-											DateTime endTime = new DateTime();
+											DateTime startTime;
+											DateTime endTime;
 
 											lastStream.GetBoundaries(out startTime, out endTime);
 
@@ -463,7 +459,7 @@ namespace ZalriNia.CameraStatusReport {
 				foreach(CamItem cam in camList) {
 					if(cam.mediaDev == e.pMediaDevice) {
 						if(!cam.bDone) {
-							Object bitmap = new Object();
+							Object bitmap;
 							Object theta = new Object();
 							uint length;
 
@@ -531,8 +527,6 @@ namespace ZalriNia.CameraStatusReport {
 			try {
 				foreach(CamItem cam in camList) {
 					if(cam.mediaDev == e.pCkMediaDevice) {
-						string errStr = "";
-
 						ServerResults serverRes = HTMLReport.ServersResultsArray[HTMLReport.ServersResultsArray.Count - 1];
 
 						CameraResults camRes = null;
@@ -544,8 +538,7 @@ namespace ZalriNia.CameraStatusReport {
 							}
 						}
 
-						errStr = oCDVRClientKit.GetExceptionDescription(e.nCode);
-						cam.errStr = errStr + "\n";
+						cam.errStr = oCDVRClientKit.GetExceptionDescription(e.nCode) + "\n";
 						camRes.mediaDev = cam.mediaDev;
 						camRes.camera = cam;
 						cam.bDone = true;
